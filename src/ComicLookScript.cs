@@ -22,9 +22,7 @@ public class ComicLookScript : MonoBehaviour
     } 
     public void changeToggle()
     {
-        // An unset key reads as 0, which is not -1, so the first click after a fresh install turns
-        // the effect off.
-        if (PlayerPrefs.GetInt("ComicLook") != -1) {
+        if (PlayerPrefs.GetInt("ComicLook") == 1) {
             PlayerPrefs.SetInt("ComicLook", -1);
             Camera.main.GetComponent<EdgeDetection>().enabled = false;
         }

@@ -32,7 +32,7 @@ public class InvertCam : MonoBehaviour {
 	
 	void OnPostRender() {
 		
-		GL.SetRevertBackfacing(true);
+		GL.SetRevertBackfacing(false);
 		
 	}
 	

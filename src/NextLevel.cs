@@ -20,11 +20,10 @@ public class NextLevel : MonoBehaviour
         // Deaths are counted only in scenes whose build index is above 2.
         if (Application.loadedLevel > 2)
         {
-            int death = PlayerPrefs.GetInt("KillNumber");
-            PlayerPrefs.SetInt("KillNumber", death + 1);
+            int death = PlayerPrefs.GetInt("KillNumber") + 1;
+            PlayerPrefs.SetInt("KillNumber", death);
 
-			// death is the count before this increment, so "Die1Time" unlocks on the second
-			// counted death.
+			// death is the count including this death, so "Die1Time" unlocks on the first.
 			if(death == 1)
 			{
                 SteamUserStats.SetAchievement("Die1Time");
