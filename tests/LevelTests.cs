@@ -94,7 +94,7 @@ public class DeathTests : Kit {
 		Assert.True(Achieved("Die1Time"));
 		Host.Step(0.1f, 19);
 		Assert.Equal(0, Overlay);
-		for (int i = 0; i < 100 && Application.loadedLevel == 3; i++) Host.Step(0.05f);
+		for (int i = 0; i < 16 && Application.loadedLevel == 3; i++) Host.Step(0.05f);
 		Assert.Equal(4, Application.loadedLevel);
 		Assert.Equal(1, Overlay);
 		Host.Step(0.1f, 10);
