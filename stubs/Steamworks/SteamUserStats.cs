@@ -6,7 +6,10 @@ namespace Steamworks {
 	public static class SteamUserStats {
 		static readonly HashSet<string> marked = new HashSet<string>(), stored = new HashSet<string>();
 
-		public static bool SetAchievement(string pchName) => marked.Add(pchName) || true;
+		public static bool SetAchievement(string pchName) {
+			marked.Add(pchName);
+			return true;
+		}
 
 		public static bool StoreStats() {
 			stored.UnionWith(marked);

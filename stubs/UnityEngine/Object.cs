@@ -94,8 +94,9 @@ namespace UnityEngine {
 
 		// Calls the named method, private ones included, on every MonoBehaviour of the object.
 		public void SendMessage(string methodName, object value = null) {
-			if (!components.OfType<MonoBehaviour>().ToArray().Aggregate(false, (sent, m) => Host.Send(m, methodName, value) | sent))
-				throw new MissingMethodException("SendMessage " + methodName + " has no receiver!");
+			bool received = false;
+			foreach (var m in components.OfType<MonoBehaviour>().ToArray()) received |= Host.Send(m, methodName, value);
+			if (!received) throw new MissingMethodException("SendMessage " + methodName + " has no receiver!");
 		}
 	}
 
