@@ -6,12 +6,12 @@ public class CamScript : MonoBehaviour {
 	public GameObject toDeactivate;
 
 	/// <summary>
-	/// Toggles the saved flip. A value of 1 switches to -1 in place by adding or updating
-	/// InvertCam; any other value, the unset 0 included, saves 1 and reloads the scene so Awake
+	/// Toggles the saved flip. Any value but -1, the unset 0 included, is upright and switches to
+	/// -1 in place by adding or updating InvertCam; -1 saves 1 and reloads the scene so Awake
 	/// builds the camera without InvertCam.
 	/// </summary>
 	public void FlipCameraBy180(){
-		if(PlayerPrefs.GetInt("CameraFlipped")==1){
+		if(PlayerPrefs.GetInt("CameraFlipped")!=-1){
 			PlayerPrefs.SetInt("CameraFlipped",-1);
 			if (!gameObject.GetComponent<InvertCam> ()) {
 				gameObject.AddComponent<InvertCam> ();

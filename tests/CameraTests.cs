@@ -33,7 +33,6 @@ public class CameraTests : Kit {
 
 	[Fact]
 	public void F8_flips_the_view_and_culling_is_inverted_only_while_rendering() {
-		PlayerPrefs.SetInt("CameraFlipped", 1);
 		Host.Load(1);
 		Press(KeyCode.F8);
 		Assert.Equal(-1, PlayerPrefs.GetInt("CameraFlipped"));
