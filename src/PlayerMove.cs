@@ -760,7 +760,8 @@ public class PlayerMove : MonoBehaviour {
 	void OnTriggerExit (Collider other)
 	{
 
-		// Leaving a no-jump zone restores jumping and both movement directions.
+		// Leaving a no-jump zone restores jumping and both movement directions; DontJump3 never
+		// blocked jumping, so leaving it restores only the directions.
 		if(other.gameObject.tag == "DontJump")
 		{
 			BigAllowToJump = true;
@@ -768,7 +769,10 @@ public class PlayerMove : MonoBehaviour {
 
 		if(other.gameObject.tag == "DontJump2" || other.gameObject.tag == "DontJump3")
 		{
-			canJump = true;
+			if(other.gameObject.tag != "DontJump3")
+			{
+				canJump = true;
+			}
 			cantMoveLeft = cantMoveRight = false;
 		}
 

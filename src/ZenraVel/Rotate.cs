@@ -9,13 +9,13 @@ namespace ZenraVel
         public int z = 5;
 
         /// <summary>
-        /// Net spin about the vertical axis is (y - z) degrees per second, so the defaults give -2.
+        /// Turns x, y and z degrees per second about the object's own x, y and z axes.
         /// </summary>
         public void Update()
         { // rotates the Object
             transform.Rotate(Vector3.right, x * Time.deltaTime);
             transform.Rotate(Vector3.up, y * Time.deltaTime);
-            transform.Rotate(Vector3.down, z * Time.deltaTime);
+            transform.Rotate(Vector3.forward, z * Time.deltaTime);
         }
     }
 }
