@@ -141,9 +141,9 @@ public class Button : MonoBehaviour {
 			// canPickUpChange stays false until waitAndChange ends, so one press starts at most
 			// one swap even though OnTriggerStay fires every frame.
 			if(isPickUpButton && canPickUpChange){
-				GameObject[] listBrockenBricks=GameObject.FindGameObjectsWithTag("UpPicker");
-				foreach(GameObject brocken in listBrockenBricks){
-					brocken.GetComponent<Animator>().SetInteger("Anim",1);
+				GameObject[] upPickers=GameObject.FindGameObjectsWithTag("UpPicker");
+				foreach(GameObject upPicker in upPickers){
+					upPicker.GetComponent<Animator>().SetInteger("Anim",1);
 				}
 				canPickUpChange=false;
 				StartCoroutine(waitAndChange());
@@ -313,18 +313,18 @@ public class Button : MonoBehaviour {
 	IEnumerator waitAndChange(){
 		spawnedFirst=false;
 		yield return new WaitForSeconds(3f);
-		GameObject[] tempLPlayer=GameObject.FindGameObjectsWithTag("Player");
-		GameObject[] tempLBrocken=GameObject.FindGameObjectsWithTag("UpPicker");
-		foreach (GameObject player in tempLPlayer) {
+		GameObject[] players=GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] upPickers=GameObject.FindGameObjectsWithTag("UpPicker");
+		foreach (GameObject player in players) {
 			// temp is read on the next line before the end of the frame, and Destroy only takes
 			// effect then, so the position and rotation are still valid.
 			Transform temp=player.transform;
 			Destroy (player);
 			Instantiate(pickUpObjects,temp.position,temp.rotation);
 		}
-		foreach (GameObject brocken in tempLBrocken) {
-			Transform temp=brocken.transform;
-			Destroy (brocken);
+		foreach (GameObject upPicker in upPickers) {
+			Transform temp=upPicker.transform;
+			Destroy (upPicker);
 			GameObject newObj= Instantiate(playerObj,temp.position,temp.rotation) as GameObject;
 			// Only the first spawned player is playable; each later one has CanBePlayed=false so a
 			// single player keeps control.

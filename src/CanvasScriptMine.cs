@@ -35,9 +35,9 @@ public class CanvasScriptMine : MonoBehaviour {
 		if(mainMenuLevelIndicator){
 			// Saved LEVEL is a scene index; for example LEVEL 10 shows "4/144". Values below 6 are
 			// clamped to 0.
-			int temp=PlayerPrefs.GetInt("LEVEL")-6;  //OFFSET
-			if(temp<0){temp=0;}
-			mainMenuLevelIndicator.GetComponent<Text>().text=temp + "/" + 144;
+			int levelNumber=PlayerPrefs.GetInt("LEVEL")-6;  //OFFSET
+			if(levelNumber<0){levelNumber=0;}
+			mainMenuLevelIndicator.GetComponent<Text>().text=levelNumber + "/" + 144;
 		}
 
 		if (levelTxt != null) {
@@ -115,12 +115,12 @@ public class CanvasScriptMine : MonoBehaviour {
 	void QuitGame(){
 		Application.Quit ();
 	}
-	public void ValueChanged(string i){
+	public void ValueChanged(string text){
 
 		// int.Parse throws on non-numeric text, so the input field has to allow only digits.
-		if (i != string.Empty) {
+		if (text != string.Empty) {
 			extra.SetActive (true);
-			jumpToLevelDesire = int.Parse (i);
+			jumpToLevelDesire = int.Parse (text);
 		} else {
 			extra.SetActive(false);		
 		}

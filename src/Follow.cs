@@ -101,10 +101,10 @@ else{
 
     void ResetMissileSpeed()
     {
-        GameObject[] player = GameObject.FindGameObjectsWithTag("Missile");
-        if (player.Length != 0)
+        GameObject[] missiles = GameObject.FindGameObjectsWithTag("Missile");
+        if (missiles.Length != 0)
         {
-            foreach (GameObject go in player)
+            foreach (GameObject go in missiles)
             {
 				go.GetComponent<Follow>().moveSpeed = 5;
             }

@@ -31,11 +31,11 @@ public class Magnet : MonoBehaviour
 				// sign of Physics.gravity.
 				if (normal) {
                     
-					GameObject[] player = GameObject.FindGameObjectsWithTag("Player");
+					GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
-					if (player.Length != 0)
+					if (players.Length != 0)
 						{
-							foreach (GameObject go in player)
+							foreach (GameObject go in players)
 							{
 								
                                     // Assumes every "Player" has a PlayerMove component; without
@@ -45,11 +45,11 @@ public class Magnet : MonoBehaviour
 							}
 						}
 
-                    GameObject[] player2 = GameObject.FindGameObjectsWithTag("PlayerWithSuperPowers");
+                    GameObject[] superPlayers = GameObject.FindGameObjectsWithTag("PlayerWithSuperPowers");
 
-                    if (player2.Length != 0)
+                    if (superPlayers.Length != 0)
                     {
-                        foreach (GameObject go in player2)
+                        foreach (GameObject go in superPlayers)
                         {
 
                             go.GetComponent<PlayerMove>().normalGravity = false;
@@ -57,11 +57,11 @@ public class Magnet : MonoBehaviour
                         }
                     }
 
-                    GameObject[] player3 = GameObject.FindGameObjectsWithTag("Brocken");
+                    GameObject[] brockens = GameObject.FindGameObjectsWithTag("Brocken");
 
-                    if (player3.Length != 0)
+                    if (brockens.Length != 0)
                     {
-                        foreach (GameObject go in player3)
+                        foreach (GameObject go in brockens)
                         {
 
                             // Broken pieces are rotated 180 degrees on Z to match the flipped
@@ -76,11 +76,11 @@ public class Magnet : MonoBehaviour
 
 				else {
                     
-					GameObject[] player = GameObject.FindGameObjectsWithTag("Player");
+					GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
-					if (player.Length != 0)
+					if (players.Length != 0)
 						{
-							foreach (GameObject go in player)
+							foreach (GameObject go in players)
 							{
 								
 								go.GetComponent<PlayerMove>().normalGravity = true;
@@ -88,11 +88,11 @@ public class Magnet : MonoBehaviour
 							}
 						}
 
-                    GameObject[] player2 = GameObject.FindGameObjectsWithTag("PlayerWithSuperPowers");
+                    GameObject[] superPlayers = GameObject.FindGameObjectsWithTag("PlayerWithSuperPowers");
 
-                    if (player2.Length != 0)
+                    if (superPlayers.Length != 0)
                     {
-                        foreach (GameObject go in player2)
+                        foreach (GameObject go in superPlayers)
                         {
 
                             go.GetComponent<PlayerMove>().normalGravity = true;
@@ -100,11 +100,11 @@ public class Magnet : MonoBehaviour
                         }
                     }
 
-                    GameObject[] player3 = GameObject.FindGameObjectsWithTag("Brocken");
+                    GameObject[] brockens = GameObject.FindGameObjectsWithTag("Brocken");
 
-                    if (player3.Length != 0)
+                    if (brockens.Length != 0)
                     {
-                        foreach (GameObject go in player3)
+                        foreach (GameObject go in brockens)
                         {
 
                             go.transform.eulerAngles = new Vector3(0f, 0f, 0f);

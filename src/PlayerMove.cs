@@ -50,8 +50,8 @@ public class PlayerMove : MonoBehaviour {
 	public bool normalGravity = true;
 	public bool movingNormal = true;
 
-	float temp=0;
-	float temp2=0;
+	float clickDistanceX=0;
+	float clickOffsetZ=0;
 
 	public bool dontUsePortal;
 
@@ -200,9 +200,9 @@ public class PlayerMove : MonoBehaviour {
 				{
 					if(Input.GetKeyDown("e") || Input.GetButtonDown("ShootControllerRight"))
 					{
-						GameObject bullet2 = Instantiate(bulletToShoot, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
-						bullet2.GetComponent<ChangeTagAfter>().direction = 1;
-						bullet2.GetComponent<ChangeTagAfter>().whoShotIt = gameObject;
+						GameObject bullet = Instantiate(bulletToShoot, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+						bullet.GetComponent<ChangeTagAfter>().direction = 1;
+						bullet.GetComponent<ChangeTagAfter>().whoShotIt = gameObject;
 					}
 					gameObject.transform.rotation = Quaternion.Slerp(transform.rotation,Quaternion.Euler(0,0,0), 7 * Time.deltaTime);
 				}
@@ -360,11 +360,11 @@ public class PlayerMove : MonoBehaviour {
 				if(canMove4Directions == false)
 				{
 					Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-					RaycastHit hit2 = new RaycastHit();
-					if (Physics.Raycast(ray, out hit2, 100))
+					RaycastHit hit = new RaycastHit();
+					if (Physics.Raycast(ray, out hit, 100))
 					{
 						
-						clickXPos = hit2.point.x;
+						clickXPos = hit.point.x;
 						PlayerXPos = gameObject.transform.position.x;
 					}
 
@@ -417,28 +417,28 @@ public class PlayerMove : MonoBehaviour {
 				else
 				{
 					Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-					RaycastHit hit3 = new RaycastHit();
-					if (Physics.Raycast(ray, out hit3, 100, mask))
+					RaycastHit hit = new RaycastHit();
+					if (Physics.Raycast(ray, out hit, 100, mask))
 					{
 						PlayerXPos = gameObject.transform.position.x;
-						clickXPos = hit3.point.x;
+						clickXPos = hit.point.x;
 
-						// temp is the absolute x distance to the click. temp2 is the player's z
-						// minus the hit z, so a negative value means the click is in front (+z).
-						temp = PlayerXPos - clickXPos;
+						// clickDistanceX is the absolute x distance to the click. clickOffsetZ is the player's
+						// z minus the hit z, so a negative value means the click is in front (+z).
+						clickDistanceX = PlayerXPos - clickXPos;
 
-						if(temp < 0)
+						if(clickDistanceX < 0)
 						{
-							temp = temp * -1;
+							clickDistanceX = clickDistanceX * -1;
 						}
 
-						temp2 = gameObject.transform.position.z - hit3.point.z;
+						clickOffsetZ = gameObject.transform.position.z - hit.point.z;
 
 					}
 
 					// A click within 0.2 in x counts as a depth move. Otherwise horizontal moves
 					// apply with a 0.2 dead zone.
-					if (temp < 0.2f && temp2 < -0.2)
+					if (clickDistanceX < 0.2f && clickOffsetZ < -0.2)
 					{
 
 						transform.position += Vector3.forward * Time.deltaTime * MoveSpeed;
@@ -454,7 +454,7 @@ public class PlayerMove : MonoBehaviour {
 						}
 
 					}
-					else if (temp < 0.2f && temp2 > 0.2)
+					else if (clickDistanceX < 0.2f && clickOffsetZ > 0.2)
 					{
 						transform.position += Vector3.back * Time.deltaTime * MoveSpeed;
 						animator.SetInteger("Anim",1);

@@ -110,26 +110,26 @@ namespace UnityEngine {
 
 	// Positions nest by translation only; rotation and scale are the object's own.
 	public class Transform : Component {
-		Transform up_;
+		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent {
-			get => up_;
+			get => parentTransform;
 			set {
 				var p = position;
-				up_?.children.Remove(this);
-				up_ = value;
+				parentTransform?.children.Remove(this);
+				parentTransform = value;
 				value?.children.Add(this);
 				position = p;
 			}
 		}
-		internal Transform root => up_ == null ? this : up_.root;
+		internal Transform root => parentTransform == null ? this : parentTransform.root;
 		public Vector3 position {
-			get => up_ == null ? localPosition : up_.position + localPosition;
-			set => localPosition = up_ == null ? value : value - up_.position;
+			get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
+			set => localPosition = parentTransform == null ? value : value - parentTransform.position;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
 		public Vector3 forward => rotation * Vector3.forward;
