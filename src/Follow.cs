@@ -73,7 +73,7 @@ else{
 		if(canMove)
 		{
             // Lasers and background objects pass through without detonating the missile.
-            if(other.gameObject.tag != "Laser" && other.gameObject.tag != "BackGround" && other.gameObject.tag != "BackGround")
+            if(other.gameObject.tag != "Laser" && other.gameObject.tag != "BackGround")
 			{
 
 			   if(other.gameObject.tag == "Shooter") {

@@ -59,7 +59,7 @@ public class NextLevel : MonoBehaviour
             GameObject alphaObj = GameObject.FindGameObjectWithTag("Alpha");    
 
             // get the SceneFader-component and start the fade out
-            alphaObj.GetComponent<SceneFader>().BeginFade((1));
+            alphaObj.GetComponent<SceneFader>().BeginFade(1);
 
             //wait some milliseconds for fadeout
             yield return new WaitForSeconds(0.8f);

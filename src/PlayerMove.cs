@@ -40,7 +40,6 @@ public class PlayerMove : MonoBehaviour {
 	public bool isSuperDude;
 	public GameObject superSphere;
 	public GameObject superSphere2;
-	Vector3 oldclick;
 	public bool isExtraGamemode;
 	public bool hasFocus;
 	public bool canMove4Directions;
@@ -190,7 +189,7 @@ public class PlayerMove : MonoBehaviour {
 				{
 					if(Input.GetKeyDown("q") || Input.GetButtonDown("ShootControllerLeft"))
 					{
-						GameObject bullet = Instantiate(bulletToShoot, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+						GameObject bullet = Instantiate(bulletToShoot, transform.position, transform.rotation) as GameObject;
 						bullet.GetComponent<ChangeTagAfter>().direction = 0;
 						bullet.GetComponent<ChangeTagAfter>().whoShotIt = gameObject;
 					}
@@ -200,7 +199,7 @@ public class PlayerMove : MonoBehaviour {
 				{
 					if(Input.GetKeyDown("e") || Input.GetButtonDown("ShootControllerRight"))
 					{
-						GameObject bullet = Instantiate(bulletToShoot, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+						GameObject bullet = Instantiate(bulletToShoot, transform.position, transform.rotation) as GameObject;
 						bullet.GetComponent<ChangeTagAfter>().direction = 1;
 						bullet.GetComponent<ChangeTagAfter>().whoShotIt = gameObject;
 					}
@@ -695,7 +694,7 @@ public class PlayerMove : MonoBehaviour {
 				// Form swaps destroy the pickup and this object, then spawn the new form. Only
 				// are3, the cycle index and dontUsePortal carry over to the super form.
 				Destroy(other.gameObject);
-				GameObject DirectionPlayer = Instantiate(DirectionGuy, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+				Instantiate(DirectionGuy, gameObject.transform.position, gameObject.transform.rotation);
 
 				Destroy(gameObject);
 			}
