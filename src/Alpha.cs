@@ -4,14 +4,12 @@ using Steamworks;
 public class Alpha : MonoBehaviour {
 	public AudioClip[] clips;
 	public AudioSource levelLoadedaudio;
-	int lastlevelNumber;
 	int lastLevel;
 	public bool isLinuxBuild;
 	
 	void Awake () 
 	{
-		// Kept across scene loads so the music, lastLevel and lastlevelNumber survive each level
-		// change.
+		// Kept across scene loads so the music and lastLevel survive each level change.
 		DontDestroyOnLoad (transform.gameObject);
 		if(isLinuxBuild)
 		{
@@ -79,12 +77,11 @@ public class Alpha : MonoBehaviour {
 				SteamUserStats.StoreStats ();
 			}
 		}
-		lastLevel = level; //saves last level number!
-		if(lastlevelNumber != level)
+		if(lastLevel != level)
 		{
 			levelLoadedaudio.Play();
 		}
-		lastlevelNumber = level;
+		lastLevel = level; //saves last level number!
 		Cursor.visible = false; //Hides the cursor on every level start
 		// Scaled waits run faster from here on; a WaitForSeconds(4) lasts about 2.7 real seconds.
 		Time.timeScale = 1.5f;
